@@ -35,7 +35,7 @@ namespace UnzipStarter
                     {
                         using (var proc = System.Diagnostics.Process.Start(item))
                         {
-                            proc.WaitForExit();
+                            proc?.WaitForExit();
                         }
                     }
                 }

@@ -24,6 +24,7 @@ namespace UnzipStarter
             catch (Exception ex)
             {
                 Console.WriteLine(ex.ToString());
+                Environment.ExitCode = 1;
             }
             GC.Collect();
             Environment.Exit(Environment.ExitCode);
