@@ -11,8 +11,8 @@ namespace UnzipStarter
     public partial class MainWindow : Window
     {
 
-        private string TaPath;
-        private string TaName;
+        private string ZipPath;
+        private string ZipName;
         public MainWindow()
         {
             FileCleanFirst();
@@ -41,8 +41,8 @@ namespace UnzipStarter
                     foreach (FileInfo goal in files)
                     {
                         string[] ary = goal.Name.Split('_');
-                        TaPath = goal.FullName;
-                        TaName = Path.GetFileNameWithoutExtension(goal.FullName);
+                        ZipPath = goal.FullName;
+                        ZipName = Path.GetFileNameWithoutExtension(goal.FullName);
 
                         if (ary[0].Contains("wim"))
                         {
@@ -109,7 +109,7 @@ namespace UnzipStarter
             }
 
             //解壓縮
-            ZipFile z = ZipFile.Read(TaPath);
+            ZipFile z = ZipFile.Read(ZipPath);
             z.Password = "<zip-password>";
             z.ExtractAll(path, ExtractExistingFileAction.OverwriteSilently);
             z.Dispose();
@@ -122,12 +122,12 @@ namespace UnzipStarter
                 Directory.CreateDirectory(path);
             }
             //解壓縮
-            ZipFile z = ZipFile.Read(TaPath);
+            ZipFile z = ZipFile.Read(ZipPath);
             z.Password = @"<zip-password>";
             z.ExtractAll(path, ExtractExistingFileAction.OverwriteSilently);
             z.Dispose();
 
-            Helper.Execute(path + @"\" + TaName);
+            Helper.Execute(path + @"\" + ZipName);
         }
 
         private void Kb_Lb_fwProcess()
@@ -138,11 +138,11 @@ namespace UnzipStarter
                 Directory.CreateDirectory(path);
             }
             //解壓縮
-            ZipFile z = ZipFile.Read(TaPath);
+            ZipFile z = ZipFile.Read(ZipPath);
             z.Password = @"<zip-password>";
             z.ExtractAll(path, ExtractExistingFileAction.OverwriteSilently);
             z.Dispose();
-            Helper.Execute(path + @"\" + TaName);
+            Helper.Execute(path + @"\" + ZipName);
         }
 
         private void PdProcess()
@@ -153,11 +153,11 @@ namespace UnzipStarter
                 Directory.CreateDirectory(path);
             }
             //解壓縮
-            ZipFile z = ZipFile.Read(TaPath);
+            ZipFile z = ZipFile.Read(ZipPath);
             z.Password = @"<zip-password>";
             z.ExtractAll(path, ExtractExistingFileAction.OverwriteSilently);
             z.Dispose();
-            Helper.Execute(path + @"\" + TaName);
+            Helper.Execute(path + @"\" + ZipName);
         }
     }
 }
