@@ -33,7 +33,7 @@ namespace UnzipStarter
                 {
                     foreach (var item in files)
                     {
-                        using (var proc = System.Diagnostics.Process.Start(item))
+                        using (var proc = Process.Start(item))
                         {
                             proc?.WaitForExit();
                         }
